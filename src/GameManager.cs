@@ -56,6 +56,22 @@ public class GameManager : MonoBehaviour
         Log.Message("NetworkCommandLine", "Start", "alias: " + alias);
         // läs kommandoradsargument
         int color = -1;
+        if (args.TryGetValue("-color", out value))
+        {
+            try
+            {
+                color = int.Parse(value);
+            }
+            catch (System.FormatException)
+            {
+                Log.Message("NetworkCommandLine", "Start", "Error parsing color");
+            }
+            catch (System.OverflowException)
+            {
+                Log.Message("NetworkCommandLine", "Start", "Color out of range");
+            }
+        }
+        PlayerData.color = color;
         if (args.TryGetValue("-host", out value))
         {
             ip = value;

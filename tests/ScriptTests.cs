@@ -26,6 +26,7 @@ public class ScriptTests
     public void DebugConsoleKeeps101MessagesAndSlidesOpenAndShutOnEscape()
     {
         Engine.LoadScene();
+        Time.deltaTime = 1f / 60;
         new GameObject("DebugConsole").AddComponent<DebugConsole>();
         for (int i = 0; i <= 100; ++i) Log.Message("context", "scope", "message " + i);
         Log.Message("context", "scope");
