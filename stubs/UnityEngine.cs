@@ -79,14 +79,12 @@ namespace UnityEngine
 
     public class GameObject
     {
-        public string name;
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
         internal List<Component> components = new List<Component>();
 
         public GameObject(string name)
         {
-            this.name = name;
             transform = new Transform { gameObject = this };
             Engine.objects.Add(this);
         }
@@ -210,8 +208,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
-            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
-            else rotation = Quaternion.Euler(eulers.x, eulers.y, eulers.z) * rotation;
+            localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
         }
 
         public Vector3 TransformDirection(Vector3 direction)
@@ -233,7 +230,7 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public struct Vector2
     {
