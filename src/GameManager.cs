@@ -94,7 +94,7 @@ public class GameManager : MonoBehaviour
         string mode = null;
         if (args.TryGetValue("-mode", out value))
         {
-            mode = value;
+            mode = value?.ToLower();
         }
         Log.Message("NetworkCommandLine", "Start", "mode: " + mode);
 

@@ -40,7 +40,7 @@ public class HelpersToClassify
             // A repeated name throws in Add.
             if (arg.StartsWith("-"))
             {
-                var value = i < args.Length - 1 ? args[i + 1].ToLower() : null;
+                var value = i < args.Length - 1 ? args[i + 1] : null;
                 value = (value?.StartsWith("-") ?? false) ? null : value;
 
                 argDictionary.Add(arg, value);

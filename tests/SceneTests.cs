@@ -55,7 +55,7 @@ public class SceneTests
     {
         var (code, output) = Run("-mode host -alias Bob -color 255", "  hi <b> \n\n");
         Assert.Equal(0, code);
-        Assert.Equal(new[] { "[bob] hi <noparse><</noparse>b>" }, output.Split('\n').Where(l => l.StartsWith("[bob]")));
+        Assert.Equal(new[] { "[Bob] hi <noparse><</noparse>b>" }, output.Split('\n').Where(l => l.StartsWith("[Bob]")));
     }
 
     [Fact]
