@@ -41,7 +41,7 @@ public class NetworkChatManager : NetworkBehaviour
         if (NetworkManager.IsClient || NetworkManager.IsHost)
         {
             chatlog.text += "[" + EscapeRichText(player) + "] " + EscapeRichText(message) + "\n";
-            StartCoroutine(ScrollToTop());
+            StartCoroutine(ScrollToBottom());
         }
     }
 
@@ -52,7 +52,7 @@ public class NetworkChatManager : NetworkBehaviour
     }
 
     // hack: gör scroll-to-bottom
-    protected IEnumerator ScrollToTop()
+    protected IEnumerator ScrollToBottom()
     {
         // wait one frame so that content size re-evaluation is done
         yield return new WaitForEndOfFrame();
