@@ -12,7 +12,7 @@ public class GameManager : MonoBehaviour
 
     public static GameManager inst = null;
 
-    public static GameManager GetNetworkCommandLine()
+    public static GameManager GetGameManager()
     {
         return inst;
     }
