@@ -28,8 +28,7 @@ public class AbstravatarAppearance : NetworkBehaviour
     }
     public void SetColor(float r, float g, float b)
     {
-        Color color = new Color(r, g, b);
-        SetColor(color);
+        SetColor(new Color(r, g, b));
     }
 
     // callback attached at connect. executed on non-local avatar

@@ -118,7 +118,7 @@ public class GameManager : MonoBehaviour
             Log.Message("NetworkCommandLine", "Start", "starting server");
             Application.targetFrameRate = 60;
             NetworkManager.Singleton.StartServer();
-            Log.Message((GetType()).ToString(), "Start", utp.ConnectionData.ServerEndPoint.ToString());
+            Log.Message(GetType().ToString(), "Start", utp.ConnectionData.ServerEndPoint.ToString());
             break;
         case "host":
             Log.Message("NetworkCommandLine", "Start", "starting host");

@@ -21,7 +21,7 @@ public class HelpersToClassify
     /// </summary>
     public static int ColorToInt(Color c)
     {
-        int p = (0 << 8) + Mathf.RoundToInt(c.b * 255);
+        int p = Mathf.RoundToInt(c.b * 255);
         p = (p << 8) + Mathf.RoundToInt(c.g * 255);
         p = (p << 8) + Mathf.RoundToInt(c.r * 255);
         return p;

@@ -23,7 +23,7 @@ public class NetworkConfig
         var file = new INIParser();
         file.Open(System.IO.Path.Combine(Application.dataPath, "net.conf"));
 
-        ServerInfo serverInfo; serverInfo = new ServerInfo();
+        ServerInfo serverInfo = new ServerInfo();
         serverInfo.title = file.ReadValue("main", "title", "Main");
         serverInfo.ip = file.ReadValue("main", "ip", "");
         serverInfo.port = file.ReadValue("main", "port", 0);

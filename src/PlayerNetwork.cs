@@ -64,7 +64,6 @@ public class PlayerNetwork : NetworkBehaviour
 			}
 		}
 		
-		Vector3 pos = transform.position;
 		// Runs for every copy, so remote avatars animate from their synced movement.
 		Vector3 localPos = transform.InverseTransformPoint(lastPos);
 		// Gives twice the velocity. For example, moving 0.02 forward in 0.01 s gives z = -0.02 /
@@ -73,6 +72,6 @@ public class PlayerNetwork : NetworkBehaviour
 
 		animator.SetFloat(animatorParamVY, -localPos.z);
 
-		lastPos = pos;
+		lastPos = transform.position;
 	}
 }
