@@ -83,22 +83,22 @@ public class DebugConsole : MonoBehaviour
 			// upward with height.
 			Rect r = new Rect(0, Screen.height - height, Screen.width * 0.75f, height);
    
-            var style1 = new GUIStyle(GUI.skin.label);
-            style1.padding = new RectOffset(0, 0, 0, 0);
-            style1.margin = new RectOffset(0, 0, 0, 0);
+            var labelStyle = new GUIStyle(GUI.skin.label);
+            labelStyle.padding = new RectOffset(0, 0, 0, 0);
+            labelStyle.margin = new RectOffset(0, 0, 0, 0);
      
-            var style2 = new GUIStyle(GUI.skin.label);
-            style2.padding = new RectOffset(10, 10, 10, 10);
-            style2.margin = new RectOffset(0, 0, 0, 0);
+            var areaStyle = new GUIStyle(GUI.skin.label);
+            areaStyle.padding = new RectOffset(10, 10, 10, 10);
+            areaStyle.margin = new RectOffset(0, 0, 0, 0);
 
-            var style3 = new GUIStyle(GUI.skin.box);
-            style3.padding = new RectOffset(7, 7, 10, 10);
-            style3.margin = new RectOffset(0, 0, 0, 0);
+            var boxStyle = new GUIStyle(GUI.skin.box);
+            boxStyle.padding = new RectOffset(7, 7, 10, 10);
+            boxStyle.margin = new RectOffset(0, 0, 0, 0);
 
-			GUILayout.BeginArea(r, style2);
-			GUILayout.BeginVertical(style3, GUILayout.ExpandWidth(true), GUILayout.ExpandHeight(true));
-            scrollPos = GUILayout.BeginScrollView(scrollPos, style1);
-			GUILayout.Label(text, style1);
+			GUILayout.BeginArea(r, areaStyle);
+			GUILayout.BeginVertical(boxStyle, GUILayout.ExpandWidth(true), GUILayout.ExpandHeight(true));
+            scrollPos = GUILayout.BeginScrollView(scrollPos, labelStyle);
+			GUILayout.Label(text, labelStyle);
             GUILayout.EndScrollView();
 			GUILayout.EndVertical();
 			GUILayout.EndArea();
